@@ -288,11 +288,11 @@ namespace GalteMex.CSharpAPI
                         var keys = arguments.Keys;
                         foreach (string key in keys)
                         {
-                            // Argument values are appended without URL encoding, so values with
-                            // '&', '=' or spaces change the query.
+                            // Argument values are escaped, so values with '&', '=', '+' or
+                            // spaces reach the server unchanged.
                             str.Append(bStarted ? "&" : "?");
                             bStarted = true;
-                            str.Append(key + "=" + arguments[key]);
+                            str.Append(key + "=" + Uri.EscapeDataString(arguments[key]));
                         }
 
                         Trace.WriteLine("Request: " + str.ToString());

@@ -19,14 +19,13 @@ namespace GalteMex.CSharpAPI
         private static readonly object lockcfg = new object();
 
         /// <summary>
-        /// One to three digits, so 0 and values like 007 also pass, giving 0 to 999 seconds.
+        /// One to three digits, not all zeros, so values like 007 also pass, giving 1 to 999 seconds.
         /// </summary>
-        private static readonly Regex regexTimeoutCheck = new Regex(@"^\d{1,3}$");
+        private static readonly Regex regexTimeoutCheck = new Regex(@"^(?!0+$)\d{1,3}$");
         /// <summary>
-        /// At least 32 hex characters; an odd length makes the last Substring run past the end and
-        /// throw.
+        /// At least 32 hex characters, in whole bytes of two characters each.
         /// </summary>
-        private static readonly Regex regexClientKeyCheck = new Regex(@"^[a-fA-F0-9]{32,}$");
+        private static readonly Regex regexClientKeyCheck = new Regex(@"^([a-fA-F0-9]{2}){16,}$");
 
         private static string SettingFilePath { get; set; }
 
