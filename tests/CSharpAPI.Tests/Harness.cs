@@ -15,7 +15,7 @@ namespace CSharpAPI.Tests
 {
     /// <summary>
     /// Reaches the program as it runs against the stand-ins: tests/run.sh starts the stand-in API
-    /// Service on Port with Key and the sample directory file.
+    /// Service on Server with Key and the sample directory file.
     /// </summary>
     static class Harness
     {
