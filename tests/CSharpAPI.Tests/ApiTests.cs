@@ -27,6 +27,16 @@ namespace CSharpAPI.Tests
             return box.Items.Cast<object>().Select(i => box.GetItemText(i)).ToArray();
         }
 
+        /// <summary>The window in Raw mode with the user named, after the token is assigned to that user.</summary>
+        private Form1 OpenFormAsOwnerOf(string[] token)
+        {
+            APIWrapper.Assign(user, token[0], Post);
+            Form1 form = OpenForm();
+            Get<RadioButton>(form, "radioButtonRaw").Checked = true;
+            Get<TextBox>(form, "txtUsername").Text = user;
+            return form;
+        }
+
         [Fact]
         public void Get_api_version()
         {
@@ -41,11 +51,8 @@ namespace CSharpAPI.Tests
         public void List_user_tokens_fills_the_list()
         {
             string[] token = CreateToken();
-            APIWrapper.Assign(user, token[0], Post);
-            using (Form1 form = OpenForm())
+            using (Form1 form = OpenFormAsOwnerOf(token))
             {
-                Get<RadioButton>(form, "radioButtonRaw").Checked = true;
-                Get<TextBox>(form, "txtUsername").Text = user;
                 Click(form, "butListTokens_Click");
                 Assert.Equal(new[] { "Soft token " + token[0].Substring(0, 8) }, Tokens(Get<ListBox>(form, "listboxTokens")));
             }
@@ -77,11 +84,8 @@ namespace CSharpAPI.Tests
         public void Verify_otp_three_times()
         {
             string[] token = CreateToken();
-            APIWrapper.Assign(user, token[0], Post);
-            using (Form1 form = OpenForm())
+            using (Form1 form = OpenFormAsOwnerOf(token))
             {
-                Get<RadioButton>(form, "radioButtonRaw").Checked = true;
-                Get<TextBox>(form, "txtUsername").Text = user;
                 Get<TextBox>(form, "txtOTP").Text = Totp(token[1]);
                 Get<NumericUpDown>(form, "cntVerifyCount").Value = 3;
                 Click(form, "btnVerifyOtp_Click");
