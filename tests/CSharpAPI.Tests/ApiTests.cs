@@ -174,7 +174,7 @@ namespace CSharpAPI.Tests
         }
 
         [Fact]
-        public void Fails_over_when_the_first_server_is_down()
+        public void Fails_over_when_the_first_server_is_down_then_reloads_one_server()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -183,6 +183,8 @@ namespace CSharpAPI.Tests
             UseService("localhost:" + down + ", " + Server);
             Assert.Contains("4.3.9.1", APIWrapper.GetVersion(Post));
             Assert.Equal(1, ApiClient.CurrentServer);
+            Config.Parse(WriteConfig());
+            Assert.Contains("4.3.9.1", APIWrapper.GetVersion(Post));
         }
 
         [Fact]

@@ -410,9 +410,9 @@ namespace GalteMex.CSharpAPI
 
             // try to connect an API instance (until there is one up and running or all of them are unavailable)
             bool bServerFailed = false;
-            // After every server failed, calls start again from the first one instead of indexing
-            // with int.MaxValue.
-            int startFrom = CurrentServer == int.MaxValue ? 0 : CurrentServer;
+            // Calls start again from the first server when the current one is no index of the
+            // server list: after every server failed (int.MaxValue), or after a reload with fewer servers.
+            int startFrom = CurrentServer < Config.Servers.Count ? CurrentServer : 0;
             if (!bServerIndex)
             {
                 var strApiServer = Config.Servers[startFrom];
