@@ -195,6 +195,15 @@ namespace CSharpAPI.Tests
         }
 
         [Fact]
+        public void Renewal_with_a_wrong_client_key_returns_the_message()
+        {
+            APIWrapper.GetVersion(Post);
+            APIWrapper.CloseSession(Post);
+            Config.Parse(WriteConfig(key: "ffeeddccbbaa99887766554433221100"));
+            Assert.Equal("NewSession failed. ClientKey is likely to be invalid.", APIWrapper.GetVersion(Post));
+        }
+
+        [Fact]
         public void Unknown_directory_user_is_forbidden()
         {
             APIWrapper.UserType = "corp";

@@ -140,7 +140,14 @@ namespace GalteMex.CSharpAPI
                     Trace.Write("Attempting to renew session");
                     // Passing the session this attempt used lets UpdateSession skip renewal when
                     // another thread already replaced it.
-                    UpdateSession(oldSession); // maybe we timed out
+                    try
+                    {
+                        UpdateSession(oldSession); // maybe we timed out
+                    }
+                    catch (Exception ex)
+                    {
+                        return ex.Message ?? "exception";
+                    }
                 }
                 else // For any other reason, we are out of here
                 {
