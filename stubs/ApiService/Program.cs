@@ -6,6 +6,9 @@ using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.Unicode;
 using Stubs;
 
 int port = int.Parse(args[0]);
@@ -149,12 +152,13 @@ app.Map("/galtemex/api/authentication/v4/RawHttpWithSSL/{function}", async (Http
 app.Run();
 
 // {"result": ..., "details": ...}, details left out when there are none: the client rejects nulls.
+// Non-ASCII text goes out as UTF-8, not as \u escapes.
 static IResult Answer(string result, object details)
 {
     var answer = new Dictionary<string, object> { ["result"] = result };
     if (details != null)
         answer["details"] = details;
-    return Results.Json(answer);
+    return Results.Json(answer, new JsonSerializerOptions { Encoder = JavaScriptEncoder.Create(UnicodeRanges.All) });
 }
 
 class Token

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -15,7 +16,7 @@ namespace CSharpAPI.Tests
     public class ApiTests
     {
         private const APIMethodType Post = APIMethodType.Post;
-        private readonly string user = "user-" + Guid.NewGuid().ToString("N");
+        private readonly string user = "usér-" + Guid.NewGuid().ToString("N");
 
         public ApiTests()
         {
@@ -100,7 +101,8 @@ namespace CSharpAPI.Tests
         public void Assign_and_unassign()
         {
             string[] token = CreateToken();
-            Assert.Contains("\"success\"", APIWrapper.Assign(user, token[0], Post));
+            Assert.Contains("assigned to " + user, APIWrapper.Assign(user, token[0], Post));
+            Assert.Contains("assigned to " + user, APIWrapper.Assign(user, token[0], APIMethodType.Get));
             Assert.Contains(token[0], APIWrapper.List(user, APIMethodType.Get));
             Assert.Contains("\"success\"", APIWrapper.Unassign(token[0], APIMethodType.Put));
             Assert.DoesNotContain(token[0], APIWrapper.List(user, APIMethodType.Delete));
@@ -141,7 +143,12 @@ namespace CSharpAPI.Tests
         public void Verify_password_and_both()
         {
             APIWrapper.UserType = "corp";
+            var trace = new StringWriter();
+            Trace.Listeners.Add(new TextWriterTraceListener(trace, "test"));
             Assert.Contains("\"success\"", APIWrapper.Verify("alice", "Alice-pass1", null, Post));
+            Assert.Contains("\"success\"", APIWrapper.Verify("alice", "Alice-pass1", null, APIMethodType.Get));
+            Trace.Listeners.Remove("test");
+            Assert.DoesNotContain("Alice-pass1", trace.ToString());
             Assert.Equal("{\"result\":\"error\",\"details\":\"Wrong password\"}", APIWrapper.Verify("alice", "wrong", null, Post));
 
             string[] token = CreateToken();

@@ -132,6 +132,8 @@ namespace GalteMex.CSharpAPI
                 Dictionary<string, string> resultDict = null;
                 // A 403 result is returned as-is without retrying, since renewing the session
                 // would not change it.
+                if (res != null && res.Item2)
+                    break;
                 if (res != null && !res.Item2)
                     resultDict = ParseApiJson(res.Item1);
                 if (resultDict == null || (resultDict.ContainsKey("result") && resultDict["result"] == "unauthorized"))
@@ -268,7 +270,7 @@ namespace GalteMex.CSharpAPI
             Trace.WriteLine("challenge binary: " + byteChallenge);
             Trace.WriteLine("challenge hashed: " + hash);
 
-            Trace.WriteLine("Response calculated: " + hashB64);
+            Trace.WriteLine("Response calculated");
 
             return hashB64;
         }
@@ -302,7 +304,9 @@ namespace GalteMex.CSharpAPI
                             str.Append(key + "=" + Uri.EscapeDataString(arguments[key]));
                         }
 
-                        Trace.WriteLine("Request: " + str.ToString());
+                        // The query holds the session and may hold a password, PIN or OTP, so
+                        // only the function is traced.
+                        Trace.WriteLine("Request: " + strUrl + function);
 
                         // call the remote web site
                         WebRequest request = null;
@@ -334,7 +338,7 @@ namespace GalteMex.CSharpAPI
                                 byte[] bytes = ReadStream(stream);
 
                                 // assume it's a string
-                                string val = System.Text.Encoding.ASCII.GetString(bytes);
+                                string val = System.Text.Encoding.UTF8.GetString(bytes);
 
                                 return Tuple.Create(val, false);
                             }
@@ -380,10 +384,10 @@ namespace GalteMex.CSharpAPI
                                 Trace.WriteLine("POST request: " + strUrl + function);
                                 foreach (var key in keys)
                                 {
-                                    Trace.WriteLine("Param: " + key + " value: " + arguments[key]);
+                                    Trace.WriteLine("Param: " + key);
                                 }
                                 // do nothing with the response for now
-                                var strResponse = (response != null && response.Length > 0) ? System.Text.Encoding.ASCII.GetString(response) : "No response received";
+                                var strResponse = (response != null && response.Length > 0) ? System.Text.Encoding.UTF8.GetString(response) : "No response received";
                                 return Tuple.Create(strResponse, false);
                             }
                             catch (WebException wex)
