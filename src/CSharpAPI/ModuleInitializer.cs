@@ -16,6 +16,11 @@ namespace CSharpAPI
         {
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
             {
+                // A copy loaded here before is handed back, so each assembly loads once and its
+                // types stay the same for every assembly that asks for it.
+                foreach (Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
+                    if (loaded.FullName == args.Name)
+                        return loaded;
                 // Matching is by substring of the full assembly name, so any requested assembly
                 // whose name contains this text gets the embedded copy.
                 if (args.Name.IndexOf("GalteMex") != -1)

@@ -12,14 +12,25 @@ namespace CSharpAPI.Tests
         [Fact]
         public void Window_lists_the_directory_partitions_or_the_missing_directory()
         {
+            var ctrlC = new KeyEventArgs(Keys.Control | Keys.C);
             using (Form1 form = OpenForm())
             {
-                var rows = Get<ListView>(form, "lstPartitions").Items.Cast<ListViewItem>();
+                ListView partitions = Get<ListView>(form, "lstPartitions");
                 Assert.Equal(new[] { "Sales CN=Sales,DC=corp,DC=example", "Support CN=Support,DC=corp,DC=example" },
-                             rows.Select(r => r.SubItems[0].Text + " " + r.SubItems[1].Text));
+                             partitions.Items.Cast<ListViewItem>().Select(r => r.SubItems[0].Text + " " + r.SubItems[1].Text));
+                partitions.Items[0].Selected = true;
+                Call(form, "lstPartitions_KeyUp", partitions, ctrlC);
             }
             using (Form1 form = OpenForm("missing.txt"))
-                Assert.Equal("Error: DomainWithoutSCP", Get<ListView>(form, "lstPartitions").Items.Cast<ListViewItem>().Single().Text);
+            {
+                ListView partitions = Get<ListView>(form, "lstPartitions");
+                Assert.Equal("Error: DomainWithoutSCP", partitions.Items.Cast<ListViewItem>().Single().Text);
+                // Ctrl+C with no row, then on the error row, copies nothing.
+                Call(form, "lstPartitions_KeyUp", partitions, ctrlC);
+                partitions.Items[0].Selected = true;
+                Call(form, "lstPartitions_KeyUp", partitions, ctrlC);
+            }
+            Assert.Equal("CN=Sales,DC=corp,DC=example" + System.Environment.NewLine, Clipboard.GetText());
         }
 
         [Fact]

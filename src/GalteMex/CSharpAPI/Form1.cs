@@ -258,7 +258,11 @@ namespace GalteMex.CSharpAPI
                         listboxTokens.ValueMember = "Serial";
                     }
                 }
-                catch (Exception) { }
+                catch (Exception)
+                {
+                    listboxTokens.DataSource = null;
+                    listboxTokens.Items.Clear();
+                }
             }
         }
 
@@ -648,7 +652,11 @@ namespace GalteMex.CSharpAPI
                     listboxTokens.ValueMember = "Serial";
                 }
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                listboxTokens.DataSource = null;
+                listboxTokens.Items.Clear();
+            }
         }
 
         private void btnGetVersion_Click(object sender, EventArgs e)
@@ -700,9 +708,10 @@ namespace GalteMex.CSharpAPI
             if (e.Control && e.KeyCode == Keys.C)
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                // Column 1 is the CN. MultiSelect is off, so at most one line is copied.
-                foreach (ListViewItem item in lstPartitions.SelectedItems) sb.AppendLine(item.SubItems[1].Text);
-                Clipboard.SetText(sb.ToString());
+                // Column 1 is the CN. MultiSelect is off, so at most one line is copied; an error
+                // row has no CN, and with nothing to copy the clipboard is left as it is.
+                foreach (ListViewItem item in lstPartitions.SelectedItems) if (item.SubItems.Count > 1) sb.AppendLine(item.SubItems[1].Text);
+                if (sb.Length > 0) Clipboard.SetText(sb.ToString());
             }
         }
 
