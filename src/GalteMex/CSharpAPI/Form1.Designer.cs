@@ -54,7 +54,7 @@ namespace GalteMex.CSharpAPI
             this.label6 = new System.Windows.Forms.Label();
             this.btnVerifyPasswd = new System.Windows.Forms.Button();
             this.btnVerifyBoth = new System.Windows.Forms.Button();
-            this.btnCheckPasssword = new System.Windows.Forms.Button();
+            this.btnCheckPassword = new System.Windows.Forms.Button();
             this.butWhoAmI = new System.Windows.Forms.Button();
             this.butSendSMS = new System.Windows.Forms.Button();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
@@ -332,15 +332,15 @@ namespace GalteMex.CSharpAPI
             this.btnVerifyBoth.UseVisualStyleBackColor = true;
             this.btnVerifyBoth.Click += new System.EventHandler(this.butVerifyBoth_Click);
             // 
-            // btnCheckPasssword
+            // btnCheckPassword
             // 
-            this.btnCheckPasssword.Location = new System.Drawing.Point(240, 80);
-            this.btnCheckPasssword.Name = "btnCheckPasssword";
-            this.btnCheckPasssword.Size = new System.Drawing.Size(99, 25);
-            this.btnCheckPasssword.TabIndex = 4;
-            this.btnCheckPasssword.Text = "Check Password";
-            this.btnCheckPasssword.UseVisualStyleBackColor = true;
-            this.btnCheckPasssword.Click += new System.EventHandler(this.btnCheckPassword_Click);
+            this.btnCheckPassword.Location = new System.Drawing.Point(240, 80);
+            this.btnCheckPassword.Name = "btnCheckPassword";
+            this.btnCheckPassword.Size = new System.Drawing.Size(99, 25);
+            this.btnCheckPassword.TabIndex = 4;
+            this.btnCheckPassword.Text = "Check Password";
+            this.btnCheckPassword.UseVisualStyleBackColor = true;
+            this.btnCheckPassword.Click += new System.EventHandler(this.btnCheckPassword_Click);
             // 
             // butWhoAmI
             // 
@@ -721,7 +721,7 @@ namespace GalteMex.CSharpAPI
             this.Controls.Add(this.butInitializeAPI);
             this.Controls.Add(this.txtPhoneNumber);
             this.Controls.Add(this.label4);
-            this.Controls.Add(this.btnCheckPasssword);
+            this.Controls.Add(this.btnCheckPassword);
             this.Controls.Add(this.butCreateSoftToken);
             this.Controls.Add(this.butUnassignToken);
             this.Controls.Add(this.butAssignToken);
@@ -776,7 +776,7 @@ namespace GalteMex.CSharpAPI
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Button btnVerifyPasswd;
         private System.Windows.Forms.Button btnVerifyBoth;
-        private System.Windows.Forms.Button btnCheckPasssword;
+        private System.Windows.Forms.Button btnCheckPassword;
         private System.Windows.Forms.Button butWhoAmI;
         private System.Windows.Forms.Button butSendSMS;
         private System.Windows.Forms.GroupBox groupBox2;

@@ -73,7 +73,7 @@ namespace GalteMex.CSharpAPI
             toolTip1.SetToolTip(butWhoAmI, "Get the AD LDS database partition\noptionally attached to the API client key");
             toolTip1.SetToolTip(butCloseSession, "Close the session\nwith the API Service");
             toolTip1.SetToolTip(btnSetPin, "Set or remove PIN for the token");
-            toolTip1.SetToolTip(btnCheckPasssword, "Check password without contacting the API Service");
+            toolTip1.SetToolTip(btnCheckPassword, "Check password without contacting the API Service");
             toolTip1.SetToolTip(btnGetLicense, "Get licensing status");
         }
 
@@ -161,7 +161,7 @@ namespace GalteMex.CSharpAPI
             butCreateSoftToken.Enabled = bEnable;
             // This button does not depend on bEnable because the local check needs no
             // configuration.
-            btnCheckPasssword.Enabled = true;
+            btnCheckPassword.Enabled = true;
             // In raw mode ("raw") there is no domain password to verify, so these two stay
             // disabled.
             btnVerifyBoth.Enabled = bEnable && txtUserType.Text != "raw";
@@ -384,11 +384,11 @@ namespace GalteMex.CSharpAPI
             for (int idx = 0; idx < cntRequested; idx++)
             {
                 if (VerifyFailed) break;
-                // The continuation runs on the UI synchronization context, so UpdatevVerifyCount
+                // The continuation runs on the UI synchronization context, so UpdateVerifyCount
                 // can touch controls directly.
                 Task.Factory.StartNew(() => { return VerifyFailed ? string.Empty : APIWrapper.Verify(username, null, OTP, method); },
                                 TaskCreationOptions.PreferFairness)
-                .ContinueWith(t => UpdatevVerifyCount(t.Result, btnVerifyOtp),
+                .ContinueWith(t => UpdateVerifyCount(t.Result, btnVerifyOtp),
                         TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
@@ -397,7 +397,7 @@ namespace GalteMex.CSharpAPI
         /// Runs on the UI thread once per finished verify task. An empty response is the skip
         /// marker from a task that saw VerifyFailed, so it is ignored.
         /// </summary>
-        private void UpdatevVerifyCount(string response, Button btn)
+        private void UpdateVerifyCount(string response, Button btn)
         {
             if (VerifyFailed || string.IsNullOrWhiteSpace(response)) return;
             txtAPIResult.Text = response;
@@ -412,7 +412,7 @@ namespace GalteMex.CSharpAPI
                 // Below 100 requests every success is shown. From 100 up, only every 10th success
                 // and the final one are shown. For example, with 250 requested the box shows 10,
                 // 20, ... 240 and then 250.
-                bool bPeriodicRefresh = (!isFinal && nRequested >= 100 && (CompletedCount % (10)) == 0);
+                bool bPeriodicRefresh = (!isFinal && nRequested >= 100 && (CompletedCount % 10) == 0);
                 bool bRefresh = isFinal || bPeriodicRefresh || nRequested < 100;
                 if (bRefresh)
                 {
@@ -515,7 +515,7 @@ namespace GalteMex.CSharpAPI
                 if (VerifyFailed) break;
                 Task.Factory.StartNew(() => { return VerifyFailed ? string.Empty : APIWrapper.Verify(username, passwd, null, method); },
                                 TaskCreationOptions.PreferFairness)
-                .ContinueWith(t => UpdatevVerifyCount(t.Result, btnVerifyPasswd),
+                .ContinueWith(t => UpdateVerifyCount(t.Result, btnVerifyPasswd),
                         TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
@@ -546,7 +546,7 @@ namespace GalteMex.CSharpAPI
                 if (VerifyFailed) break;
                 Task.Factory.StartNew(() => { return VerifyFailed ? string.Empty : APIWrapper.Verify(username, passwd, OTP, method); },
                                 TaskCreationOptions.PreferFairness)
-                .ContinueWith(t => UpdatevVerifyCount(t.Result, btnVerifyBoth),
+                .ContinueWith(t => UpdateVerifyCount(t.Result, btnVerifyBoth),
                         TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
