@@ -26,7 +26,7 @@ namespace GalteMex.CSharpAPI
         /// Item2 of the result is true only when the server answered 403 Forbidden; the out flag is
         /// true for other web failures, which mark the server as down.
         /// </summary>
-        private delegate Tuple<string, bool> Fun<T0, T1, T2>(T0 server, T1 url, out T2 bException);
+        private delegate Tuple<string, bool> Fun<T0, T1, T2>(T0 server, T1 url, out T2 bWebException);
 
         private static long currentServer_s;
         private static readonly string url_s;
@@ -276,10 +276,10 @@ namespace GalteMex.CSharpAPI
         }
 
         /// <summary>
-        /// With bServerIndex false, only the current server is tried; with true, servers are tried
+        /// With bFailover false, only the current server is tried; with true, servers are tried
         /// in order from the current one, wrapping around.
         /// </summary>
-        private static Tuple<string, bool> APICallInner(string function, Dictionary<string, string> arguments, APIMethodType methodType, bool bServerIndex)
+        private static Tuple<string, bool> APICallInner(string function, Dictionary<string, string> arguments, APIMethodType methodType, bool bFailover)
         {
             Fun<string, string, bool> callApi = (string server, string strUrl, out bool bWebException) =>
             {
@@ -424,7 +424,7 @@ namespace GalteMex.CSharpAPI
             // Calls start again from the first server when the current one is no index of the
             // server list: after every server failed (int.MaxValue), or after a reload with fewer servers.
             int startFrom = CurrentServer < Config.Servers.Count ? CurrentServer : 0;
-            if (!bServerIndex)
+            if (!bFailover)
             {
                 var strApiServer = Config.Servers[startFrom];
                 var strApiServerUrl = string.Format(url_s, strApiServer);
@@ -511,7 +511,7 @@ namespace GalteMex.CSharpAPI
 
             while (true)
             {
-                int read = stream.Read(buffer, 0, 1024);
+                int read = stream.Read(buffer, 0, buffer.Length);
                 if (read == 0)
                     break;
 
@@ -552,8 +552,7 @@ namespace GalteMex.CSharpAPI
                 var dict = ser.Deserialize<Dictionary<string, object>>(str);
                 // Every value becomes a string through ToString; a null JSON value throws here and
                 // makes the whole parse return null.
-                var res = dict.ToDictionary(pair => pair.Key, pair => pair.Value.ToString()); // only interested in string values
-                return res;
+                return dict.ToDictionary(pair => pair.Key, pair => pair.Value.ToString()); // only interested in string values
             }
             catch (Exception)
             {

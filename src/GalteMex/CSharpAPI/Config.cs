@@ -31,8 +31,8 @@ namespace GalteMex.CSharpAPI
 
         private static string GetConfigSetting(string strSettingName)
         {
-            KeyValueConfigurationElement strSettingValue = settings_s[strSettingName];
-            return strSettingValue == null ? null : strSettingValue.Value;
+            KeyValueConfigurationElement settingElement = settings_s[strSettingName];
+            return settingElement == null ? null : settingElement.Value;
         }
 
         internal static bool Parsed
@@ -76,12 +76,12 @@ namespace GalteMex.CSharpAPI
                 settings_s = configCsharp.AppSettings.Settings;
 
                 // read up server addresses
-                var strSvrAddr = GetConfigSetting("ServerAddress");
-                if (!string.IsNullOrWhiteSpace(strSvrAddr))
+                var strSettingValue = GetConfigSetting("ServerAddress");
+                if (!string.IsNullOrWhiteSpace(strSettingValue))
                 {
                     // "a, b" gives two servers; an empty entry such as "a,,b" or a trailing comma
                     // is rejected.
-                    Servers = strSvrAddr.Split(',').Select(s => s.Trim()).ToList();
+                    Servers = strSettingValue.Split(',').Select(s => s.Trim()).ToList();
 
                     if (Servers.Any(s => string.IsNullOrWhiteSpace(s)))
                     {
@@ -94,10 +94,10 @@ namespace GalteMex.CSharpAPI
                 }
 
                 // read up API client key
-                strSvrAddr = GetConfigSetting("ClientKey");
-                if (!string.IsNullOrWhiteSpace(strSvrAddr))
+                strSettingValue = GetConfigSetting("ClientKey");
+                if (!string.IsNullOrWhiteSpace(strSettingValue))
                 {
-                    string strClientKey = strSvrAddr.Trim();
+                    string strClientKey = strSettingValue.Trim();
                     if (regexClientKeyCheck.IsMatch(strClientKey))
                     {
                         // Each hex pair becomes one byte, e.g. 32 characters give a 16-byte key;
@@ -115,11 +115,11 @@ namespace GalteMex.CSharpAPI
                 }
 
                 // read up API call timeout
-                strSvrAddr = GetConfigSetting("Timeout");
+                strSettingValue = GetConfigSetting("Timeout");
                 // Timeout is optional; when absent the default of 10 seconds stays.
-                if (!string.IsNullOrWhiteSpace(strSvrAddr))
+                if (!string.IsNullOrWhiteSpace(strSettingValue))
                 {
-                    string strTimeout = strSvrAddr.Trim();
+                    string strTimeout = strSettingValue.Trim();
                     if (!regexTimeoutCheck.IsMatch(strTimeout))
                     {
                         throw new InvalidDataException("Invalid data for 'Timeout' configuration element. The valid range is 1 - 999.");
@@ -128,12 +128,12 @@ namespace GalteMex.CSharpAPI
                 }
 
                 // read up verbose logging setting
-                strSvrAddr = GetConfigSetting("VerboseLogging");
+                strSettingValue = GetConfigSetting("VerboseLogging");
                 // Optional; only "true" or "false" in any case are accepted, and an absent value
                 // keeps the current setting.
-                if (!string.IsNullOrWhiteSpace(strSvrAddr))
+                if (!string.IsNullOrWhiteSpace(strSettingValue))
                 {
-                    string strVerboseLoggingSetting = strSvrAddr.Trim();
+                    string strVerboseLoggingSetting = strSettingValue.Trim();
                     if (string.Compare(strVerboseLoggingSetting, "True", StringComparison.OrdinalIgnoreCase) == 0)
                         VerboseLogging = true;
                     else if (string.Compare(strVerboseLoggingSetting, "False", StringComparison.OrdinalIgnoreCase) == 0)
